@@ -1,7 +1,7 @@
 using System.Collections;
 using Jamming.EventBus;
 using Jamming.UI;
-using Jamming.UI.TextPanel;
+using static Jamming.UI.TextPanel;
 using UnityEngine;
 
 namespace Jamming.Managers
