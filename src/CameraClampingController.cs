@@ -64,9 +64,7 @@ public class CameraClampingController : MonoBehaviour, IEventReceiver<LoadLevelE
 			return;
 		}
 
-		// An index equal to Length still passes this check; the match below then finds nothing and
-		// the borders set in OnEvent stay.
-		if (currentLevel > levelBorders.Length)
+		if (currentLevel >= levelBorders.Length)
 		{
 			Debug.LogError(name + ": no borders provided for this level!");
 			return;
@@ -86,9 +84,6 @@ public class CameraClampingController : MonoBehaviour, IEventReceiver<LoadLevelE
 	public void OnEvent(LoadLevelEvent e)
 	{
 		int levelNumb = e.levelNumber;
-		// Indexes the array directly before SetLevelBorders validates, so an out-of-range level
-		// number throws here first.
-		currentLevelBorders = levelBorders[levelNumb];
 		SetLevelBorders(levelNumb);
 	}
 }

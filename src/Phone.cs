@@ -55,15 +55,7 @@ public class Phone : MonoBehaviour
         buttonsPressAnimations[currentButtonIndex].DOPlay();
         currentButtonIndex++;
         TryFix();
-        for (int i = 0; i < buttons.Length; i++)
-        {
-            if (i == currentButtonIndex)
-            {
-                // Only the next button gets rebound, so an already pressed button keeps its
-                // CheckButton listener.
-                buttons[i].onClick = new Button.ButtonClickedEvent();
-                buttons[i].onClick.AddListener(CheckButton);
-            }
-        }
+        // Every button is bound again, so an already pressed one reports a wrong press.
+        SetUp();
     }
 }

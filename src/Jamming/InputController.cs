@@ -56,6 +56,7 @@ namespace Jamming
             {
                 ReadMove();
                 ReadJump();
+                ReadHint();
             }
             
             // The left click is read even while movement input is disabled, so UI clicks keep
@@ -85,6 +86,14 @@ namespace Jamming
             if (Input.GetKeyDown(KeyCode.Space))
             {
                 OnMovement?.Invoke(Vector2Int.up);
+            }
+        }
+
+        void ReadHint()
+        {
+            if (Input.GetKeyDown(KeyCode.H))
+            {
+                OnHintPressed?.Invoke();
             }
         }
 

@@ -71,8 +71,6 @@ namespace Jamming.Level
         public void HandlePuzzleFailed()
         {
             Debug.Log("Damage recived");
-            // A failed puzzle is handled the same way as a success.
-            HandlePuzzleSuccessful();
         }
 
     }

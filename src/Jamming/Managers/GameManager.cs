@@ -83,7 +83,7 @@ namespace Jamming.Managers
 
         private void ExitGame()
         {
-             
+            Application.Quit();
         }
 
         public void OnEvent(OnLevelLoadedEvent e)

@@ -89,9 +89,8 @@ namespace Jamming.Managers
 
         private void PlayAmbient(AudioClip clip)
         {
-            // The fade-out before swapping only happens when the source has stopped. When it is
-            // still playing, the clip is swapped at once.
-            if (_currentAmbient != null && _ambientSource.isPlaying == false)
+            // A playing track fades out before the swap; a stopped one is swapped at once.
+            if (_currentAmbient != null && _ambientSource.isPlaying)
             {
                 DOVirtual.Float(1, 0, 1, value =>
                 {

@@ -52,9 +52,7 @@ namespace Jamming.UI
 		protected override Sequence CloseSeq()
 		{
 			Sequence sq = DOTween.Sequence();
-			// Closing reuses appearDuration and appearCurve, so hideDuration and hideCurve have no
-			// effect on this panel.
-			sq.Append(canvasGroup.DOFade(0, appearDuration).SetEase(appearCurve));
+			sq.Append(canvasGroup.DOFade(0, hideDuration).SetEase(hideCurve));
 
 			return sq;
 		}

@@ -1,3 +1,4 @@
+using Assets.Project.Scripts.UI;
 using Jamming.EventBus;
 using Jamming.UI;
 using UnityEngine;
@@ -15,8 +16,9 @@ namespace Jamming.Level.Triggers
         protected override void OnAreaEntered()
         {
             base.OnAreaEntered();
-            // Runs every time the area is entered. The null check covers an unassigned event.
-            OnSuccess?.Invoke();
+            // The null checks cover an unassigned event.
+            EventBus<OpenWindowEvent>.Raise(new OpenWindowEvent(PuzzlePanel.PrefabName,
+                new PuzzlePanelParams(panelHeaderText, number, () => OnFail?.Invoke(), () => OnSuccess?.Invoke())));
         }
 
         protected override void OnAreaLeft()
