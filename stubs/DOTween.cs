@@ -51,7 +51,14 @@ namespace DG.Tweening
             if (time >= duration)
             {
                 completed = true;
-                onComplete?.Invoke();
+                try
+                {
+                    onComplete?.Invoke();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
             }
         }
 
