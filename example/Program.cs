@@ -99,8 +99,8 @@ namespace Example
             {
                 return;
             }
-            var panels = Scenes.Hud.gameObject.GetComponentsInChildren<BasePanelController>()
-                .Concat(Scenes.Panels.gameObject.GetComponentsInChildren<BasePanelController>()).ToList();
+            var panels = Scenes.Panels.gameObject.GetComponentsInChildren<BasePanelController>()
+                .Concat(Scenes.Hud.gameObject.GetComponentsInChildren<BasePanelController>()).ToList();
             output.WriteLine("panels:" + string.Concat(panels.Select(p => " " + p.name)));
             foreach (var panel in panels)
             {

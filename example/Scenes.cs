@@ -189,9 +189,6 @@ namespace Example
             return level;
         }
 
-        private static void Set(Component target, string field, object value) =>
-            target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-
         private static PlayerController PlayerPrefab()
         {
             var player = Make("Player", Engine.PrefabRoot);

@@ -20,7 +20,7 @@ namespace Tests
             Play(0);
             WalkTo(3);
             Run("wait 0.1", "press I", "wait 1");
-            Assert.Contains("panels: HUDTextPanel TextPanel", Show());
+            Assert.Contains("panels: TextPanel HUDTextPanel", Show());
             var hud = Scenes.Hud.gameObject.GetComponentsInChildren<HUDTextPanel>()[0];
             Run("wait 2", "click Skip", "wait 1");
             Assert.Contains("panels: TextPanel", Show());
@@ -161,8 +161,7 @@ namespace Tests
         public void SerializedDictionary_finds_the_first_pair_of_a_key_and_reports_a_missing_one()
         {
             var dictionary = new SerializedDictionary<string, int>();
-            typeof(SerializedDictionary<string, int>).GetField("_keyValues", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(dictionary, new List<SerializedPair<string, int>>());
+            Build.Set(dictionary, "_keyValues", new List<SerializedPair<string, int>>());
             dictionary.Add("a", 1);
             dictionary.Add(new KeyValuePair<string, int>("b", 2));
             dictionary.Add("a", 3);
@@ -177,8 +176,7 @@ namespace Tests
         public void TextPanel_closes_with_its_hide_duration()
         {
             Play(0);
-            typeof(BasePanelController).GetField("hideDuration", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(Resources.Load<TextPanel>("TextPanel"), 2f);
+            Build.Set(Resources.Load<TextPanel>("TextPanel"), "hideDuration", 2f);
             Run("press I", "wait 1", "click CloseButton", "wait 1");
             Assert.Contains("panels: TextPanel", Show());
             Run("wait 1.2");
