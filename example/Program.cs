@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -77,7 +78,7 @@ namespace Example
 
         private static void Click(string name, int index, TextWriter output)
         {
-            var target = Scenes.Root.gameObject.GetComponentsInChildren<Transform>().Where(t => t.name == name).ElementAtOrDefault(index);
+            var target = Named(name).ElementAtOrDefault(index);
             if (target == null)
             {
                 output.WriteLine($"no active {name} {index}");
@@ -88,6 +89,10 @@ namespace Example
             Frames(1);
             Input.SetKey(KeyCode.Mouse0, false);
         }
+
+        /// <summary>The active objects of that name in the scene, in tree order.</summary>
+        public static IEnumerable<Transform> Named(string name) =>
+            Scenes.Root.gameObject.GetComponentsInChildren<Transform>().Where(t => t.name == name);
 
         private static string F(float value) => value.ToString("0.00", CultureInfo.InvariantCulture);
         private static string F(Vector2 v) => $"({F(v.x)}, {F(v.y)})";

@@ -127,10 +127,9 @@ namespace DG.Tweening
             {
                 items[i] = (items[i].at + tween.duration, items[i].tween);
             }
+            DOTween.active.Remove(tween);
+            items.Insert(0, (0, tween));
             duration += tween.duration;
-            Insert(0, tween);
-            items.Insert(0, items[items.Count - 1]);
-            items.RemoveAt(items.Count - 1);
             return this;
         }
 

@@ -59,12 +59,10 @@ namespace Tests
         /// <summary>Holds D (or A) until the newest player passes x.</summary>
         public static void WalkTo(float x)
         {
-            var key = x > Player().transform.position.x ? KeyCode.D : KeyCode.A;
+            var right = x > Player().transform.position.x;
+            var key = right ? KeyCode.D : KeyCode.A;
             Input.SetKey(key, true);
-            for (var i = 0; i < 600 && (key == KeyCode.D ? Player().transform.position.x < x : Player().transform.position.x > x); i++)
-            {
-                Engine.Frame();
-            }
+            Until(() => right ? Player().transform.position.x >= x : Player().transform.position.x <= x);
             Input.SetKey(key, false);
         }
 
@@ -81,7 +79,7 @@ namespace Tests
         public static bool Active(string name) => GameObject.Find(name) != null;
 
         public static int Count(string name) =>
-            Scenes.Root.gameObject.GetComponentsInChildren<Transform>().Count(t => t.name == name);
+            Program.Named(name).Count();
 
         public static T Field<T>(object target, string name) => (T)Build.Get(target, name);
     }
