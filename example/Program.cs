@@ -9,6 +9,7 @@ using Jamming.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -85,7 +86,15 @@ namespace Example
                 return;
             }
             Input.SetKey(KeyCode.Mouse0, true);
-            target.GetComponent<IPointerClickHandler>()?.OnPointerClick(new PointerEventData());
+            try
+            {
+                target.GetComponent<IPointerClickHandler>()?.OnPointerClick(new PointerEventData());
+            }
+            catch (Exception e)
+            {
+                // Unity's event system logs what a click handler throws and goes on.
+                Debug.LogError(e);
+            }
             Frames(1);
             Input.SetKey(KeyCode.Mouse0, false);
         }
@@ -100,6 +109,13 @@ namespace Example
         public static void Show(TextWriter output)
         {
             output.WriteLine($"t={F(Time.time)} scene={Scenes.Current}");
+            if (Scenes.Current == "Splash")
+            {
+                foreach (var logo in Scenes.Root.gameObject.GetComponentsInChildren<Graphic>())
+                {
+                    output.WriteLine($"logo {logo.name}: alpha={F(logo.color.a)}");
+                }
+            }
             if (Scenes.Current != "Main")
             {
                 return;
@@ -132,6 +148,16 @@ namespace Example
             {
                 var arrow = players[i].gameObject.GetComponentsInChildren<WaypointIndicator>()[0];
                 output.WriteLine($"hint {i}: alpha={F(arrow.GetComponent<SpriteRenderer>().color.a)} angle={F(arrow.transform.eulerAngles.z)}");
+            }
+            var nodes = Named("RootNode(Clone)").ToList();
+            for (var i = 0; i < nodes.Count; i++)
+            {
+                output.WriteLine($"node {i}: alpha={F(nodes[i].GetComponent<Image>().color.a)}");
+            }
+            if (panels.OfType<PhoneFixPanel>().Any())
+            {
+                var views = new[] { "Phone0", "Phone1", "ErrorPhone", "GoodPhone" }.Where(n => Named(n).Any());
+                output.WriteLine("phone:" + string.Concat(views.Select(n => " " + n)));
             }
         }
     }

@@ -203,15 +203,15 @@ namespace Example
             return Add<PlayerController>(player, "rigidbody", body,
                 "animationController", Add<AnimationController>(sprite, "animator", Add<Animator>(sprite)),
                 "jumpModifier", 350f, "accelerationModifier", 20f, "speedThreshold", 5f,
-                "groundPoint", feet, "groundPointRadius", 0.2f, "groundLayer", (LayerMask)(1 << 6),
-                "groundPointLanded", feet, "groundPointRaduisLanded", 0.2f);
+                "groundPoint", feet, "groundPointRadius", 0.1f, "groundLayer", (LayerMask)(1 << 6),
+                "groundPointLanded", feet, "groundPointRaduisLanded", 0.1f);
         }
 
         private static EnemyController EnemyPrefab()
         {
             var enemy = Make("Enemy", Engine.PrefabRoot);
             var box = Add<BoxCollider2D>(enemy);
-            var patrol = Add<EnemyPatrol>(enemy, "speed", 2f, "boxCollider", box, "range", 1f, "jumpHeight", 2f,
+            var patrol = Add<EnemyPatrol>(enemy, "speed", 2f, "boxCollider", box, "range", 1f, "jumpHeight", 0.5f,
                 "playermask", (LayerMask)(1 << 7));
             return Add<EnemyController>(enemy, "rigidbody", Add<Rigidbody2D>(enemy), "patrolBehaviour", patrol);
         }

@@ -76,7 +76,7 @@ namespace Tests
             return condition();
         }
 
-        public static bool Active(string name) => GameObject.Find(name) != null;
+        public static bool Active(string name) => Program.Named(name).Any();
 
         public static int Count(string name) =>
             Program.Named(name).Count();

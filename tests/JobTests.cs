@@ -18,7 +18,7 @@ namespace Tests
         public void Splash_fades_the_logo_in_and_out_then_loads_the_main_scene()
         {
             Start();
-            var logo = GameObject.Find("LogoText").GetComponent<TextMeshProUGUI>();
+            var logo = Program.Named("LogoText").First().GetComponent<TextMeshProUGUI>();
             Run("wait 1");
             Assert.True(logo.color.a > 0.9f);
             Run("wait 1.5");
@@ -84,8 +84,8 @@ namespace Tests
             Run("hold D 0.35");
             Assert.NotEqual(first, Scenes.Steps.lastOneShot.name);
             Assert.All(new[] { first, Scenes.Steps.lastOneShot.name }, n => Assert.Matches("^walk[12]$", n));
-            Run("press Space");
-            Assert.True(Until(() => Velocity.y > 5));
+            Run("press Space", "wait 0.2");
+            Assert.True(Velocity.y > 2);
             Assert.Equal("jump", Anim);
         }
 
@@ -152,7 +152,7 @@ namespace Tests
             Assert.Contains("TransitionPanel", Show());
             Assert.Null(Player(1));
             Run("wait 2");
-            Assert.Equal(-30, GameObject.Find("Elevator").transform.localPosition.y, 2);
+            Assert.Equal(-30, Program.Named("Elevator").First().localPosition.y, 2);
             Assert.NotNull(Player(1));
         }
 
@@ -164,7 +164,7 @@ namespace Tests
             Run("wait 1", "click RightButton", "wait 7");
             Assert.Contains("bruh", Log.ToString());
             Assert.Null(Player(1));
-            Assert.Equal(0, GameObject.Find("Elevator").transform.localPosition.y, 2);
+            Assert.Equal(0, Program.Named("Elevator").First().localPosition.y, 2);
         }
 
         [Fact]

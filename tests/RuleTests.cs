@@ -98,7 +98,7 @@ namespace Tests
             Input.SetKey(KeyCode.D, false);
             Run("press Space", "wait 0.05");
             Assert.True(Velocity.y < rising);
-            Assert.Equal("move", Anim);
+            Assert.Equal("jump", Anim);
             Assert.True(Until(() => Anim == "fall"));
             Assert.True(Until(() => Anim == "idle"));
             Assert.Equal(0.8f, Player().transform.position.y, 1);

@@ -92,9 +92,6 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string value) => tag == value;
-
-        public static GameObject Find(string name) =>
-            Engine.objects.FirstOrDefault(o => !o.destroyed && o.name == name && o.activeInHierarchy);
     }
 
     public class Component : Object

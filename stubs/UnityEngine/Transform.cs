@@ -28,11 +28,7 @@ namespace UnityEngine
 
         public Vector3 right => rotation * Vector3.right;
 
-        public Transform parent
-        {
-            get => parentValue;
-            set => SetParent(value);
-        }
+        public Transform parent => parentValue;
 
         /// <summary>Keeps the world position, as Unity does by default.</summary>
         public void SetParent(Transform newParent)
