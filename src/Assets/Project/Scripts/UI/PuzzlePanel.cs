@@ -134,6 +134,8 @@ namespace Assets.Project.Scripts.UI
 		{
 			foreach (var node in _rootNodes)
 			{
+				// A node on its way out reports no more clicks.
+				node.AddedCallback(null);
 				ShakeNode(node).OnComplete(() => Destroy(node.gameObject));
 			}
 			_rootNodes.Clear();
@@ -154,6 +156,7 @@ namespace Assets.Project.Scripts.UI
 				return;
 			}
 
+			node.AddedCallback(null);
 			var nodeImage = node.GetComponent<Image>();
 			var sequence = DOTween.Sequence();
 			sequence.Append(nodeImage.DOFade(0, 2f));
