@@ -104,10 +104,9 @@ namespace Jamming.NPC.Enemy
         {
             if (player.tag == "Player")
             {
-                // The box is moved ahead along transform.right by range times scale.x, so a
-                // mirrored enemy casts to the opposite side. A distance of 0 makes this an overlap
-                // test.
-                RaycastHit2D hit = Physics2D.BoxCast(boxCollider.bounds.center + transform.right * range * transform.localScale.x, boxCollider.bounds.size, 0, Vector2.left, 0, playermask);
+                // The box is moved ahead by range: scale.x is -1 when moving right, so the offset
+                // takes its opposite sign. A distance of 0 makes this an overlap test.
+                RaycastHit2D hit = Physics2D.BoxCast(boxCollider.bounds.center + transform.right * range * -transform.localScale.x, boxCollider.bounds.size, 0, Vector2.left, 0, playermask);
 
                 return hit.collider != null;
             }
