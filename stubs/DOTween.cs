@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal float duration;
         internal bool completed;
         internal Action onComplete;
-        private readonly Object target;
+        internal readonly Object target;
         private readonly int bornFrame = Engine.frameCount;
         private float elapsed;
         private bool started;
@@ -181,6 +181,9 @@ namespace DG.Tweening
             tween.onComplete = action;
             return tween;
         }
+
+        /// <summary>Stops the target's running tweens without completing them.</summary>
+        public static int DOKill(this Component target) => DOTween.active.RemoveAll(t => t.target == target);
 
         public static T SetEase<T>(this T tween, Ease ease) where T : Tween => tween;
         public static T SetEase<T>(this T tween, AnimationCurve curve) where T : Tween => tween;

@@ -45,8 +45,9 @@ namespace Jamming.Player
 
         private void StartShowing()
         {
-            // Start from a fully clear colour so the fade always runs from 0 to 1, even if an
-            // earlier fade-out had not finished.
+            // Kill an unfinished fade-out, so its completion cannot stop this routine, and start
+            // from a fully clear colour so the fade always runs from 0 to 1.
+            indicator.DOKill();
             HideSprite(); 
             _directionRoutine = StartCoroutine(ShowDirectionRoutine());
             indicator.DOFade(1f, appearDuration);
