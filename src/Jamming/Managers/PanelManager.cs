@@ -43,7 +43,7 @@ namespace Jamming.Managers
             // HUD panels are left out, so they never block or close other panels.
             var openedPanels = _openedPanels.Where(x=> x.Value.isHud == false).ToList();
 
-            if (openedPanels.Count < 1)
+            if (openedPanels.Count < 1 || GetPanelByName(e.windowName).isHud)
             {
                 OpenPanel(e.windowName, e.panelParams);
                 return;
@@ -123,8 +123,8 @@ namespace Jamming.Managers
             _openedPanels.Remove(e.windowName);
             panelToClose.gameObject.SetActive(false);
             
-            // HUD panels are only hidden, never destroyed, even when deleting is asked for.
-            if (e.deleteAfterClose && panelToClose.isHud == false)
+            // Each open instantiates a new panel, so a closed HUD panel is destroyed like any other.
+            if (e.deleteAfterClose)
             {
                 Destroy(panelToClose.gameObject);
             }
