@@ -118,8 +118,12 @@ namespace Tests
             Play(2);
             var enemy = Scenes.Enemies.gameObject.GetComponentsInChildren<Jamming.NPC.Enemy.EnemyController>()[0].transform;
             Assert.True(Until(() => enemy.position.x > 209.8f));
-            Assert.True(Until(() => enemy.position.x < 205.2f));
-            Player().transform.position = new Vector3(enemy.position.x + enemy.localScale.x, 0.8f);
+            Assert.True(Until(() => enemy.position.x < 207.5f));
+            Player().transform.position = new Vector3(enemy.position.x + 1, 0.8f);
+            Run("wait 0.05");
+            Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.y < 0.1f);
+            Assert.True(enemy.position.x < 207.5f);
+            Player().transform.position = new Vector3(enemy.position.x - 1, 0.8f);
             Run("wait 0.05");
             Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.y > 1);
         }
@@ -175,7 +179,9 @@ namespace Tests
             Run("wait 1");
             Assert.Contains("text PuzzlePanel/Header: \"Click in order\"", Show());
             Assert.Equal(3, Count("RootNode(Clone)"));
-            Run("click RootNode(Clone) 0", "click RootNode(Clone) 1", "click RootNode(Clone) 2", "wait 2.5");
+            Run("click RootNode(Clone) 0", "click RootNode(Clone) 0", "click RootNode(Clone) 1", "click RootNode(Clone) 2", "wait 2.5");
+            Assert.DoesNotContain("ERROR", Log.ToString());
+            Assert.DoesNotContain("Damage recived", Log.ToString());
             Assert.Equal(0, Count("RootNode(Clone)"));
             Assert.Null(Player(2));
             Run("wait 1");

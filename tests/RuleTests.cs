@@ -15,7 +15,7 @@ namespace Tests
     public class RuleTests
     {
         [Fact]
-        public void PanelManager_opens_a_HUD_panel_beside_another_and_only_hides_it_when_it_closes()
+        public void PanelManager_opens_a_HUD_panel_beside_another_either_way_and_destroys_it_when_it_closes()
         {
             Play(0);
             WalkTo(3);
@@ -24,8 +24,9 @@ namespace Tests
             var hud = Scenes.Hud.gameObject.GetComponentsInChildren<HUDTextPanel>()[0];
             Run("wait 2", "click Skip", "wait 1");
             Assert.Contains("panels: TextPanel", Show());
-            Assert.True(hud != null);
-            Assert.False(hud.gameObject.activeSelf);
+            Assert.True(hud == null);
+            EventBus<OpenWindowEvent>.Raise(new OpenWindowEvent("HUDTextPanel", new HUDTextParams("Hello", null, true, true, 1f)));
+            Assert.Contains("panels: TextPanel HUDTextPanel", Run("wait 1", "show"));
         }
 
         [Fact]
@@ -121,7 +122,9 @@ namespace Tests
             Assert.True(Active("Door"));
             Assert.Null(Player(2));
             Assert.Equal(3, Count("RootNode(Clone)"));
-            Run("click RestartButton", "wait 3");
+            Run("click RestartButton", "click RootNode(Clone) 0", "wait 3");
+            Assert.DoesNotContain("ERROR", Log.ToString());
+            Assert.True(Active("Door"));
             Assert.Equal(0, Count("RootNode(Clone)"));
             Run("wait 2.2");
             Assert.Equal(3, Count("RootNode(Clone)"));
