@@ -2,7 +2,6 @@ using Jamming.EventBus;
 using Jamming.Player;
 using UnityEngine;
 using UnityEngine.Serialization;
-using PlayerController = Jamming.Player.PlayerController;
 
 namespace Jamming.General
 {

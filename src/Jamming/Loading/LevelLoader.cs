@@ -2,7 +2,6 @@ using Jamming.EventBus;
 using Jamming.NPC.Enemy;
 using Jamming.Player;
 using UnityEngine;
-using EventBus_LoadLevelEvent = Jamming.EventBus.LoadLevelEvent;
 
 namespace Jamming.Loading
 {
@@ -10,7 +9,7 @@ namespace Jamming.Loading
     /// Spawns the player, sets up the camera and spawns the enemies for a level, then announces the
     /// level and its ambient track.
     /// </summary>
-    public class LevelLoader : MonoBehaviour, IEventReceiver<EventBus_LoadLevelEvent>
+    public class LevelLoader : MonoBehaviour, IEventReceiver<LoadLevelEvent>
     {
         [SerializeField]
         private LevelSO[] totalLevels;
@@ -34,7 +33,7 @@ namespace Jamming.Loading
             EventBus.EventBus.UnRegister(this);
         }
 
-        public void OnEvent(EventBus_LoadLevelEvent e)
+        public void OnEvent(LoadLevelEvent e)
         {
             LoadLevel(e.levelNumber);
         }

@@ -170,7 +170,7 @@ namespace Jamming.UI
     
     public class BasePanelParams
     {
-        public UnityEngine.Transform Parent;
+        public Transform Parent;
 
         public System.Action OnOpen;
         public System.Action OnClose;

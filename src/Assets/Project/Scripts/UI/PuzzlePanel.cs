@@ -48,7 +48,7 @@ namespace Assets.Project.Scripts.UI
 			return seq;
 		}
 
-		protected override DG.Tweening.Sequence CloseSeq()
+		protected override Sequence CloseSeq()
 		{
 			var seq = DOTween.Sequence();
 			seq.Append(canvasGroup.DOFade(0, hideDuration).SetEase(hideCurve));
