@@ -83,7 +83,6 @@ public class CameraClampingController : MonoBehaviour, IEventReceiver<LoadLevelE
 
 	public void OnEvent(LoadLevelEvent e)
 	{
-		int levelNumb = e.levelNumber;
-		SetLevelBorders(levelNumb);
+		SetLevelBorders(e.levelNumber);
 	}
 }

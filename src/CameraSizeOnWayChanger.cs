@@ -31,7 +31,7 @@ public class CameraSizeOnWayChanger : MonoBehaviour
 		foreach (Waypoint item in waypoints)
 		{
 			// Strict less-than keeps the earlier waypoint on a tie.
-			if (Mathf.Abs(transform.position.x - (float)item.xCoordinate) < Mathf.Abs(transform.position.x - (float)closest.xCoordinate))
+			if (Mathf.Abs(transform.position.x - item.xCoordinate) < Mathf.Abs(transform.position.x - closest.xCoordinate))
 			{
 				closest = item;
 			}

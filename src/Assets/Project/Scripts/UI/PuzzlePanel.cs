@@ -194,9 +194,9 @@ namespace Assets.Project.Scripts.UI
 		private Vector3 GetPosition()
 		{
 			// The angle spans pi to 3 pi, giving x between about 157 and 471.
-			float angle = UnityEngine.Random.Range(Mathf.PI, Mathf.PI * 3f) * 1f;
+			float angle = UnityEngine.Random.Range(Mathf.PI, Mathf.PI * 3f);
 			float sqrt = (float)Math.Sqrt(angle);
-			float cos = (float)Math.Abs((float)(Math.Cos(angle) / 2d));
+			float cos = Math.Abs((float)(Math.Cos(angle) / 2d));
 			// At angle 2 pi: sqrt is about 2.51, cos term is 0.5, radius is about 6.27, so y is
 			// about 313.
 			float radius = 5f * sqrt * cos;
