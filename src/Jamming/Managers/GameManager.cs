@@ -108,17 +108,17 @@ namespace Jamming.Managers
         {
             if (Input.GetKeyDown(KeyCode.I))
             {
-                var ttt = new TextPanelParams("asd", "dfgfdg", () =>
+                var textPanelParams = new TextPanelParams("asd", "dfgfdg", () =>
                 {
                 });
-                EventBus.EventBus<OpenWindowEvent>.Raise(new OpenWindowEvent("TextPanel", ttt));
+                EventBus.EventBus<OpenWindowEvent>.Raise(new OpenWindowEvent("TextPanel", textPanelParams));
             } 
             if (Input.GetKeyDown(KeyCode.O))
             {
-                var ttt = new TextPanelParams("dfgdfg", "asasd", () =>
+                var textPanelParams = new TextPanelParams("dfgdfg", "asasd", () =>
                 {
                 });
-                EventBus.EventBus<OpenWindowEvent>.Raise(new OpenWindowEvent("TextPanel", ttt));
+                EventBus.EventBus<OpenWindowEvent>.Raise(new OpenWindowEvent("TextPanel", textPanelParams));
             } 
         }
 

@@ -121,13 +121,13 @@ namespace Jamming.Player
 
 			// In the air, horizontal speed becomes the signed square root of itself: 9 becomes 3
 			// and 0.25 becomes 0.5. This slows fast air movement and speeds up slow drift.
-			float clampToRootY = Mathf.Sqrt(Mathf.Abs(velocity.x));
+			float clampToRootX = Mathf.Sqrt(Mathf.Abs(velocity.x));
 			if (velocity.x < 0)
 			{
-				clampToRootY *= -1;
+				clampToRootX *= -1;
 			}
 
-			return new Vector2(clampToRootY, velocity.y);
+			return new Vector2(clampToRootX, velocity.y);
 		}
 
 		private bool IsOnTheGround()
@@ -151,7 +151,7 @@ namespace Jamming.Player
 			
 			// The second ground probe must also touch for move or idle to play, so landing frames
 			// do not switch animation early.
-			var l = Landed;
+			var landed = Landed;
 
 			if (isJumping)
 			{
@@ -166,13 +166,13 @@ namespace Jamming.Player
 			}
 			
 			// If none of the branches match, the current animation is left as it is.
-			if (Mathf.Abs(velocity.magnitude) > 0.5f && Mathf.Abs(velocity.x) > 0.5f && onGround && l)
+			if (Mathf.Abs(velocity.magnitude) > 0.5f && Mathf.Abs(velocity.x) > 0.5f && onGround && landed)
 			{
 				PlayAnimation(_move);
 				return;
 			}
 
-			if(!_isFalling &&onGround && Mathf.Abs(velocity.x) < 0.5f && l)
+			if(!_isFalling &&onGround && Mathf.Abs(velocity.x) < 0.5f && landed)
 			{
 				PlayAnimation(_idle);
 				return;
