@@ -13,11 +13,11 @@ namespace Jamming.Utils
         public static void FadeText(TextMeshProUGUI[] text, float duration, bool visible, Action callback = null)
         {
             var sequence = DOTween.Sequence();
-            foreach (TextMeshProUGUI log in text)
+            foreach (TextMeshProUGUI textItem in text)
             {
                 // Join makes each fade run in parallel with the others rather than one after
                 // another.
-                sequence.Join(log.DOFade(visible ? 1 : 0, duration));
+                sequence.Join(textItem.DOFade(visible ? 1 : 0, duration));
             }
 
             sequence.OnComplete(() => callback?.Invoke());
